@@ -122,8 +122,8 @@ namespace AccelCalibrationWizard
                                     MessageBoxIcon.Warning);
                                 throw new Exception("CalibrationWizard App - the Accelerometer device is not found");
                             }
-                            // Any other argument makes args[0] the system name.
-                            strRetrievedSysName = args[0];
+                            // Any other argument is the system name.
+                            strRetrievedSysName = args[i];
                         }
                     }
                 }
