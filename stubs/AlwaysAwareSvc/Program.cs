@@ -18,6 +18,7 @@ static class Program
         Console.WriteLine("AlwaysAwareSvc: calibration done, service started");
         exit.WaitOne();
         Console.WriteLine("AlwaysAwareSvc: the wizard has closed");
+        GC.KeepAlive(stop); // the event lives only while a handle to it does
     }
 
     [STAThread]

@@ -27,8 +27,9 @@ public class PageTests
     {
         Wizard.Device("");
         using (CalibrationForm form = OpenWizard())
+        using (EventWaitHandle stopped = ServiceEvent("XLRSVC_STOP_EVT", EventResetMode.AutoReset))
         {
-            ServiceEvent("XLRSVC_STOP_EVT", EventResetMode.AutoReset).Set();
+            stopped.Set();
             Wizard.Next(form);
             Assert.Equal("position_page_1", Wizard.Shown(form).PageDetail.PageId);
         }
