@@ -59,9 +59,9 @@ namespace HidAccelerometer
             return values;
         }
 
-        static void Write(string key, string value)
+        /// <summary>Writes the values back with one changed; an absent device is left absent.</summary>
+        static void Write(Dictionary<string, string> values, string key, string value)
         {
-            var values = Read();
             if (values.Count == 0)
                 return;
             values[key] = value;
@@ -105,12 +105,12 @@ namespace HidAccelerometer
         public int Insensitivity
         {
             get { return (int)Number(Read(), "insensitivity"); }
-            set { Write("insensitivity", value.ToString(CultureInfo.InvariantCulture)); }
+            set { Write(Read(), "insensitivity", value.ToString(CultureInfo.InvariantCulture)); }
         }
 
         public int WakeInsensitivity
         {
-            set { Write("wake", value.ToString(CultureInfo.InvariantCulture)); }
+            set { Write(Read(), "wake", value.ToString(CultureInfo.InvariantCulture)); }
         }
 
         public CalibrationDetails CalibrationDetails
@@ -141,7 +141,7 @@ namespace HidAccelerometer
             }
             string calibrated = Get(values, "calibrated");
             if (!calibrated.ToLowerInvariant().Contains(axis))
-                Write("calibrated", calibrated + axis.ToUpperInvariant());
+                Write(values, "calibrated", calibrated + axis.ToUpperInvariant());
         }
 
         public void Calibrate1() { CalibrateAlong("z"); }
