@@ -230,6 +230,7 @@ namespace AccelCalibrationWizard
             }
             page3PageDetail.PageVisible = false;
             page3PageDetail.NextPageDetail = finishPageDetail;
+            page3PageDetail.PrevPageDetail = page2PageDetail;
             page3PageDetail.CalibrationAxis = "Y";
             ctlCalibrationPage3.SetCalibrationPageDetail(page3PageDetail);
             //---------------------------------------------

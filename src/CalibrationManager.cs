@@ -29,7 +29,7 @@ namespace AccelCalibrationWizard
         private string XLRSVC_STOP_EVENT_NAME = "XLRSVC_STOP_EVT";
         private string XLRSVC_START_EVENT_NAME = "XLRSVC_START_EVT";
         private string XLRSVC_EXIT_EVENT_NAME = "XLRSVC_EXIT_EVT";
-        private string AASVC_MGR_APP = "WizardSvcCmdMgr.exe";
+        private string AASVC_MGR_APP = "WizardSvcCmdMgr";
         private int XLRWAIT_TIMEOUT = 20000;
 
         /// <summary>
@@ -273,6 +273,7 @@ namespace AccelCalibrationWizard
                     if (isFound == false)
                     {
                         status = -1;
+                        System.Runtime.InteropServices.Marshal.ReleaseComObject(AccelObj);
                         throw new Exception("CalibrationWizard App - Failed to find Accelerometer device");
                     }
                     else

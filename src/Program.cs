@@ -111,16 +111,15 @@ namespace AccelCalibrationWizard
                         }
                         else
                         {
-                            // Without /AUTORUN, a missing device is reported to the user. The
-                            // throw lands in the empty catch below, so Main returns 0 without
-                            // opening the wizard.
+                            // Without /AUTORUN, a missing device is reported to the user and Main
+                            // returns 0 without opening the wizard.
                             if (result == -1)
                             {
                                 MessageBox.Show(AccelCalibrationWizard.Properties.Resources.err_XLR_Not_Found, 
                                     AccelCalibrationWizard.Properties.Resources.app_title,
                                     MessageBoxButtons.OK,
                                     MessageBoxIcon.Warning);
-                                throw new Exception("CalibrationWizard App - the Accelerometer device is not found");
+                                return 0;
                             }
                             // Any other argument is the system name.
                             strRetrievedSysName = args[i];
@@ -208,6 +207,10 @@ namespace AccelCalibrationWizard
             }
             catch (Exception ex)
             {
+                MessageBox.Show(ex.Message, AccelCalibrationWizard.Properties.Resources.app_title,
+                    MessageBoxButtons.OK,
+                    MessageBoxIcon.Error);
+                return 1;
             }
             return 0;
         }

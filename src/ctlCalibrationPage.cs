@@ -32,7 +32,7 @@ namespace AccelCalibrationWizard
 
 		#region Designer generated code
         [DllImport("shell32.dll", EntryPoint="ShellExecute" )]	
-        extern static long ShellExecute ( int hWnd, string lpOperation, string lpFile, string lpParameters, string lpDirectory, long nShowCmd );
+        extern static IntPtr ShellExecute ( IntPtr hWnd, string lpOperation, string lpFile, string lpParameters, string lpDirectory, int nShowCmd );
 
 		/// <summary> 
 		/// Clean up any resources being used.
@@ -370,7 +370,7 @@ namespace AccelCalibrationWizard
                         // With the defaults this gives "-f -r -t 15", because ShutDownParam ends
                         // in a space before the seconds are appended.
                         paramSD += secdelay.ToString();
-                        ShellExecute(0, "open", "shutdown", paramSD, String.Empty, 10);
+                        ShellExecute(IntPtr.Zero, "open", "shutdown", paramSD, String.Empty, 10);
                     }
                 }
                 catch (Exception ex)

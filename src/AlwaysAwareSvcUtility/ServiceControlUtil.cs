@@ -31,6 +31,7 @@ namespace AlwaysAwareSvcUtility
                 mExProcess.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
                 // Returns as soon as the process starts and does not wait for it to finish.
                 mExProcess.Start();
+                mExProcess.Dispose();
             }
             catch (System.ComponentModel.Win32Exception ex)
             {
@@ -42,6 +43,7 @@ namespace AlwaysAwareSvcUtility
                 {
                     return false;
                 }
+                return false;
             }
             return true;
         }

@@ -38,11 +38,11 @@ int GetLastInputInfo(LASTINPUTINFO *plii)
 }
 
 /* Never restarts this machine: prints what would be run and reports success (over 32). */
-int64_t ShellExecute(int hwnd, const char *operation, const char *file, const char *parameters,
-                     const char *directory, int64_t show_cmd)
+void *ShellExecute(void *hwnd, const char *operation, const char *file, const char *parameters,
+                   const char *directory, int show_cmd)
 {
     (void)hwnd; (void)directory; (void)show_cmd;
     printf("%s %s %s\n", operation, file, parameters);
     fflush(stdout);
-    return 42;
+    return (void *)42;
 }

@@ -36,6 +36,28 @@ public class PageTests
     }
 
     [Fact]
+    public void StartKeepsWaitingForASlowServiceWhileTheCommandManagerRuns()
+    {
+        Wizard.Device("");
+        string manager = Path.Combine(Path.GetTempPath(), "WizardSvcCmdMgr");
+        File.Copy("/bin/sleep", manager, true);
+        var boxes = new List<string>();
+        using (CalibrationForm form = OpenWizard())
+        using (EventWaitHandle stopped = ServiceEvent("XLRSVC_STOP_EVT", EventResetMode.AutoReset))
+        using (System.Diagnostics.Process running = System.Diagnostics.Process.Start(manager, "30"))
+        using (Wizard.CloseWindows(f => !(f is CalibrationForm), f => boxes.Add(f.Text)))
+        {
+            typeof(CalibrationManager).GetField("XLRWAIT_TIMEOUT", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                .SetValue(CalibrationManager.GetCM(), 300);
+            new Thread(() => { Thread.Sleep(7000); stopped.Set(); }).Start();
+            Wizard.Next(form);
+            running.Kill();
+            Assert.Equal("position_page_1", Wizard.Shown(form).PageDetail.PageId);
+        }
+        Assert.Empty(boxes);
+    }
+
+    [Fact]
     public void StartWithoutADeviceWarnsAndStaysOnTheStartPage()
     {
         Wizard.NoDevice();

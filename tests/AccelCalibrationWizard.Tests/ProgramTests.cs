@@ -79,6 +79,12 @@ public class ProgramTests
             var seen = new List<object>();
             Assert.Equal(0, Wizard.RunMain(seen, StartPage, "/AUTORUN", "PC42"));
             Assert.Equal(new Size(40, 30), ((dynamic)Assert.Single(seen)).Photo);
+
+            // A photo that is no image stops the start, and the user is told.
+            File.WriteAllText(photo, "");
+            seen.Clear();
+            Assert.Equal(1, Wizard.RunMain(seen, StartPage, "PC42"));
+            Assert.Equal("box: Accelerometer Calibration Wizard", Assert.Single(seen));
         }
         finally
         {
