@@ -377,8 +377,8 @@ namespace AccelCalibrationWizard
                 {
                     MessageBox.Show("WARNING: Failed to complete the calibration, please recalibrate again! Cause:" + ex.Message);
                 }
-                // The manager is disposed even when storing the settings threw, so a second Finish
-                // click gets the manager from GetCM again.
+                // The manager is disposed even when storing the settings threw, which ends the
+                // program.
                 CalibrationManager.GetCM().Dispose();
             }
         }
