@@ -12,10 +12,10 @@ namespace AccelCalibrationWizard
         private ctlCalibrationPage ctlCalibrationPage2;
         private ctlCalibrationPage ctlCalibrationPage3;
         private ctlCalibrationPage ctlCalibrateStartPage;
-        public ctlCalibrationPage ctlCalibrationnPageFinish;
+        public ctlCalibrationPage ctlCalibrationPageFinish;
 
         private System.ComponentModel.IContainer components = null;
-        private ArrayList moPageCollecction;
+        private ArrayList moPageCollection;
 
         protected override void Dispose(bool disposing)
         {
@@ -34,22 +34,22 @@ namespace AccelCalibrationWizard
         /// </summary>
         private void InitializeComponent()
         {
-            this.ctlCalibrationnPageFinish = new AccelCalibrationWizard.ctlCalibrationPage();
+            this.ctlCalibrationPageFinish = new AccelCalibrationWizard.ctlCalibrationPage();
             this.ctlCalibrationPage3 = new AccelCalibrationWizard.ctlCalibrationPage();
             this.ctlCalibrationPage2 = new AccelCalibrationWizard.ctlCalibrationPage();
             this.ctlCalibrationPage1 = new AccelCalibrationWizard.ctlCalibrationPage();
             this.ctlCalibrateStartPage = new AccelCalibrationWizard.ctlCalibrationPage();
             this.SuspendLayout();
             // 
-            // ctlCalibrationnPageFinish
+            // ctlCalibrationPageFinish
             // 
-            this.ctlCalibrationnPageFinish.CalibrationPage = null;
-            this.ctlCalibrationnPageFinish.Location = new System.Drawing.Point(0, 0);
-            this.ctlCalibrationnPageFinish.Margin = new System.Windows.Forms.Padding(4);
-            this.ctlCalibrationnPageFinish.Name = "ctlCalibrationnPageFinish";
-            this.ctlCalibrationnPageFinish.Size = new System.Drawing.Size(725, 440);
-            this.ctlCalibrationnPageFinish.TabIndex = 4;
-            this.ctlCalibrationnPageFinish.Visible = false;
+            this.ctlCalibrationPageFinish.CalibrationPage = null;
+            this.ctlCalibrationPageFinish.Location = new System.Drawing.Point(0, 0);
+            this.ctlCalibrationPageFinish.Margin = new System.Windows.Forms.Padding(4);
+            this.ctlCalibrationPageFinish.Name = "ctlCalibrationPageFinish";
+            this.ctlCalibrationPageFinish.Size = new System.Drawing.Size(725, 440);
+            this.ctlCalibrationPageFinish.TabIndex = 4;
+            this.ctlCalibrationPageFinish.Visible = false;
             // 
             // ctlCalibrationPage3
             // 
@@ -95,7 +95,7 @@ namespace AccelCalibrationWizard
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.ClientSize = new System.Drawing.Size(726, 440);
-            this.Controls.Add(this.ctlCalibrationnPageFinish);
+            this.Controls.Add(this.ctlCalibrationPageFinish);
             this.Controls.Add(this.ctlCalibrationPage3);
             this.Controls.Add(this.ctlCalibrationPage2);
             this.Controls.Add(this.ctlCalibrationPage1);

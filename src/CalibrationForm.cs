@@ -19,7 +19,7 @@ namespace AccelCalibrationWizard
         /// Its signature matches the private ActivatePage overload, so the public overload can
         /// re-enter itself on the UI thread through Invoke.
         /// </summary>
-        delegate void ActvatePageDelegate(object sender, CalibrationPageDetail page);
+        delegate void ActivatePageDelegate(object sender, CalibrationPageDetail page);
 
         /// <summary>
         /// strInputSystemName chooses model-specific photos. An empty string means the image prefix
@@ -45,12 +45,12 @@ namespace AccelCalibrationWizard
 
         /// <summary>
         /// Builds the five page details and links them in the order start, Z, X, Y, finish, binding
-        /// each to its control. Calling it again replaces moPageCollecction with fresh details.
+        /// each to its control. Calling it again replaces moPageCollection with fresh details.
         /// </summary>
         public void SetupCalibrationDetail(string strInputSystemName)
         {
             string strPhotoSuffixModelName="";
-            this.moPageCollecction = new ArrayList();
+            this.moPageCollection = new ArrayList();
 
             CalibrationPageDetail startPageDetail = new CalibrationPageDetail();
             CalibrationPageDetail page1PageDetail = new CalibrationPageDetail();
@@ -60,11 +60,11 @@ namespace AccelCalibrationWizard
 
             // ActivatePage hides every page in this list except the requested one, so all five
             // must be added here or a page can stay visible.
-            this.moPageCollecction.Add(startPageDetail);
-            this.moPageCollecction.Add(page1PageDetail);
-            this.moPageCollecction.Add(page2PageDetail);
-            this.moPageCollecction.Add(page3PageDetail);
-            this.moPageCollecction.Add(finishPageDetail);
+            this.moPageCollection.Add(startPageDetail);
+            this.moPageCollection.Add(page1PageDetail);
+            this.moPageCollection.Add(page2PageDetail);
+            this.moPageCollection.Add(page3PageDetail);
+            this.moPageCollection.Add(finishPageDetail);
             //---------------------------------------------
             //
             // StartPage detail
@@ -239,7 +239,7 @@ namespace AccelCalibrationWizard
             //
             //---------------------------------------------
             finishPageDetail.PageId = "finish_page";
-            finishPageDetail.PageCtl = ctlCalibrationnPageFinish;
+            finishPageDetail.PageCtl = ctlCalibrationPageFinish;
             finishPageDetail.Completed = false;
             finishPageDetail.NextVisible = true;
             finishPageDetail.TitleText = AccelCalibrationWizard.Properties.Resources.pos_finish_title.ToString();
@@ -274,7 +274,7 @@ namespace AccelCalibrationWizard
             finishPageDetail.PageVisible = false;
             finishPageDetail.NextPageDetail = null; // last page, do not have next page
             finishPageDetail.PrevPageDetail = page3PageDetail;
-            ctlCalibrationnPageFinish.SetCalibrationPageDetail(finishPageDetail);
+            ctlCalibrationPageFinish.SetCalibrationPageDetail(finishPageDetail);
         }
 
         /// <summary>
@@ -285,7 +285,7 @@ namespace AccelCalibrationWizard
         {
             if (this.InvokeRequired)
             {
-                ActvatePageDelegate d = new ActvatePageDelegate(ActivatePage);
+                ActivatePageDelegate d = new ActivatePageDelegate(ActivatePage);
                 this.Invoke(d, new object[] { this, page });
             }
             else
@@ -300,7 +300,7 @@ namespace AccelCalibrationWizard
         private void ActivatePage(object sender, CalibrationPageDetail page)
         {
             // show only the requested page, hide all others
-            foreach (CalibrationPageDetail pgDetail in moPageCollecction)
+            foreach (CalibrationPageDetail pgDetail in moPageCollection)
             {
                 if (pgDetail.PageId == page.PageId)
                 {

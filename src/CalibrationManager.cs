@@ -112,9 +112,9 @@ namespace AccelCalibrationWizard
             return result;
         }
 
-        public void SetInsensitivity(int insensitity)
+        public void SetInsensitivity(int insensitivity)
         {
-             this.moAccelUtils.SetInsensitivity(insensitity);
+             this.moAccelUtils.SetInsensitivity(insensitivity);
         }
 
         public int GetInsensitivity()
@@ -122,9 +122,9 @@ namespace AccelCalibrationWizard
             return this.moAccelUtils.GetInsensitivity();
         }
 
-        public void SetWakeInsensitivity(int wakeInsensitity)
+        public void SetWakeInsensitivity(int wakeInsensitivity)
         {
-            this.moAccelUtils.SetWakeInsensitivity(wakeInsensitity);
+            this.moAccelUtils.SetWakeInsensitivity(wakeInsensitivity);
         }
 
         public bool IsCalibrated()

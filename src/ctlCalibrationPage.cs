@@ -12,7 +12,7 @@ namespace AccelCalibrationWizard
 	/// </summary>
 	public class ctlCalibrationPage : System.Windows.Forms.UserControl
 	{
-		#region Designer varaibles
+		#region Designer variables
 		private System.ComponentModel.IContainer components;
 		private System.Windows.Forms.Label txtInstructions;
 		protected internal System.Windows.Forms.Button btnNext;
