@@ -49,7 +49,7 @@ namespace AccelCalibrationWizard
         /// </summary>
         public void SetupCalibrationDetail(string strInputSystemName)
         {
-            string strPhotoSuffixModelName="";
+            string strPhotoPrefix="";
             this.moPageCollection = new ArrayList();
 
             CalibrationPageDetail startPageDetail = new CalibrationPageDetail();
@@ -100,26 +100,26 @@ namespace AccelCalibrationWizard
 
             // Photo paths are StartupPath + "\" + ImageFilePath + prefix + a per-page suffix from
             // settings. The prefix defaults to SystemImagePrefix.
-            strPhotoSuffixModelName = AccelCalibrationWizard.Properties.Settings.Default.SystemImagePrefix;
+            strPhotoPrefix = AccelCalibrationWizard.Properties.Settings.Default.SystemImagePrefix;
             // The system name becomes the prefix only if its Xyz photo exists. That one file
             // decides the prefix for every page, so a model's Position photos are probed without
             // their own check, and any that are missing fall back to the built-in resource.
             if (strInputSystemName.Length > 0)
             {
-                string strPictureSuffix = System.Windows.Forms.Application.StartupPath
+                string strSystemPictureFile = System.Windows.Forms.Application.StartupPath
                                                 + "\\"
                                                 + AccelCalibrationWizard.Properties.Settings.Default.ImageFilePath
                                                 + strInputSystemName
                                                 + AccelCalibrationWizard.Properties.Settings.Default.Xyz;
-                if (File.Exists(strPictureSuffix))
+                if (File.Exists(strSystemPictureFile))
                 {
-                    strPhotoSuffixModelName = strInputSystemName;
+                    strPhotoPrefix = strInputSystemName;
                 }
             }
             string strPictureFile = System.Windows.Forms.Application.StartupPath
                                         + "\\"
                                         + AccelCalibrationWizard.Properties.Settings.Default.ImageFilePath
-                                        + strPhotoSuffixModelName
+                                        + strPhotoPrefix
                                         + AccelCalibrationWizard.Properties.Settings.Default.Xyz;
             // The file can be absent even with the default prefix; the embedded axes_small image
             // is then used.
@@ -153,7 +153,7 @@ namespace AccelCalibrationWizard
             strPictureFile = System.Windows.Forms.Application.StartupPath
                                         + "\\"
                                         + AccelCalibrationWizard.Properties.Settings.Default.ImageFilePath
-                                        + strPhotoSuffixModelName
+                                        + strPhotoPrefix
                                         + AccelCalibrationWizard.Properties.Settings.Default.Position1;
             if (File.Exists(strPictureFile))
             {
@@ -186,7 +186,7 @@ namespace AccelCalibrationWizard
             strPictureFile = System.Windows.Forms.Application.StartupPath
                                         + "\\"
                                         + AccelCalibrationWizard.Properties.Settings.Default.ImageFilePath
-                                        + strPhotoSuffixModelName
+                                        + strPhotoPrefix
                                         + AccelCalibrationWizard.Properties.Settings.Default.Position2;
             if (File.Exists(strPictureFile))
             {
@@ -218,7 +218,7 @@ namespace AccelCalibrationWizard
             strPictureFile = System.Windows.Forms.Application.StartupPath
                                         + "\\"
                                         + AccelCalibrationWizard.Properties.Settings.Default.ImageFilePath
-                                        + strPhotoSuffixModelName
+                                        + strPhotoPrefix
                                         + AccelCalibrationWizard.Properties.Settings.Default.Position3;
             if (File.Exists(strPictureFile))
             {
@@ -261,7 +261,7 @@ namespace AccelCalibrationWizard
             strPictureFile = System.Windows.Forms.Application.StartupPath
                                         + "\\"
                                         + AccelCalibrationWizard.Properties.Settings.Default.ImageFilePath
-                                        + strPhotoSuffixModelName
+                                        + strPhotoPrefix
                                         + AccelCalibrationWizard.Properties.Settings.Default.Xyz;
             if (File.Exists(strPictureFile))
             {

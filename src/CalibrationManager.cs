@@ -165,8 +165,8 @@ namespace AccelCalibrationWizard
                 
                 // If no matching process is found, the user is warned and the application exits
                 // instead of waiting again.
-                Process[] processName = Process.GetProcessesByName(AASVC_MGR_APP);// get the process name if service has been started
-                if (processName.Length == 0)
+                Process[] processes = Process.GetProcessesByName(AASVC_MGR_APP);// get the process name if service has been started
+                if (processes.Length == 0)
                 {   // Check Administrator privilege for runing WizardSvcCmdMgr.exe
                     System.Windows.Forms.MessageBox.Show("Accelerometer Wizard required Administrator privilege, re-run application with " + "\"Run as administrator\".", "Accelerometer Wizard", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Warning);
                     System.Windows.Forms.Application.Exit();

@@ -16,8 +16,8 @@ namespace AccelCalibrationWizard
         private String msPageId;
         private ctlCalibrationPage moPageCtl;
         private String msInstructionText;
-        private String mbPageTitle;
-        private int mbPageOrder;
+        private String msPageTitle;
+        private int mnPageOrder;
         private bool mbCompleted;
         private System.Drawing.Image moPagePhoto;
         private String msPositionPrefix;
@@ -162,11 +162,11 @@ namespace AccelCalibrationWizard
         {
             get
             {
-                return mbPageOrder;
+                return mnPageOrder;
             }
             set
             {
-                mbPageOrder = value;
+                mnPageOrder = value;
             }
         }
 
@@ -174,11 +174,11 @@ namespace AccelCalibrationWizard
         {
             get
             {
-                return mbPageTitle;
+                return msPageTitle;
             }
             set
             {
-                mbPageTitle = value;
+                msPageTitle = value;
             }
         }
 

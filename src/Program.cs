@@ -235,9 +235,9 @@ namespace AccelCalibrationWizard
         /// <returns> returns true if successful </returns>
         private static bool WaitForSystemIdle(int numberSec)
         {
-            int sysUpTimeInSec = 0;
+            int sysUpTimeMs = 0;
             int lastInputTime = 0;
-            int idleSec = 0;
+            int idleMs = 0;
 
             LASTINPUTINFO linput = new LASTINPUTINFO();
             // GetLastInputInfo requires cbSize to hold the struct size, 8 bytes here, before the
@@ -245,26 +245,25 @@ namespace AccelCalibrationWizard
             linput.cbSize = (uint)System.Runtime.InteropServices.Marshal.SizeOf(linput);
             linput.dwTime = 0;
 
-            // Despite the name, this is in milliseconds, as are TickCount and dwTime. For
-            // numberSec = 30 the threshold is 30000 ms, and input time is rechecked every 15000
-            // ms.
-            int thresholdSec = numberSec * 1000;
+            // In milliseconds, as are TickCount and dwTime. For numberSec = 30 the threshold is
+            // 30000 ms, and input time is rechecked every 15000 ms.
+            int thresholdMs = numberSec * 1000;
 
             // Returns once the idle time exceeds the threshold, or at once if GetLastInputInfo
             // fails. The result is always true.
             while (GetLastInputInfo(ref linput))
             {
-                sysUpTimeInSec = Environment.TickCount;
+                sysUpTimeMs = Environment.TickCount;
                 lastInputTime = (int)linput.dwTime;
                 // Both values count milliseconds since system start, so the difference is the time
                 // since the last keyboard or mouse input.
-                idleSec = sysUpTimeInSec - lastInputTime;
+                idleMs = sysUpTimeMs - lastInputTime;
 
-                if (idleSec > thresholdSec)
+                if (idleMs > thresholdMs)
                     break;
 
                 // sleep half the time of the threshold time
-                System.Threading.Thread.Sleep(thresholdSec / 2);
+                System.Threading.Thread.Sleep(thresholdMs / 2);
             }
 
             return true;

@@ -14,12 +14,12 @@ namespace AlwaysAwareSvcUtility
         {
             // The command manager is expected to sit in the same folder as the wizard's
             // executable.
-            string ServiceMgrName = System.Windows.Forms.Application.StartupPath + "\\WizardSvcCmdMgr.exe";
+            string ServiceMgrPath = System.Windows.Forms.Application.StartupPath + "\\WizardSvcCmdMgr.exe";
 
             try
             {
                 Process mExProcess = new Process();
-                mExProcess.StartInfo.FileName = ServiceMgrName;
+                mExProcess.StartInfo.FileName = ServiceMgrPath;
                 mExProcess.StartInfo.Arguments = cmdArg;
                 // Shell execute must be on for the "runas" verb to take effect. On Windows 6.x and
                 // later, that verb asks for elevation.
