@@ -30,13 +30,13 @@ namespace AccelCalibrationWizard
         }
         #region Sensor Type input
         // to change the sensor type, just modify the "VendorId" and "ProductId" values
-        public string VendorId = "8086";
+        public string VendorId = AccelerometerConstants.DEFAULT_ACCEL_VID;
         /// <summary>
         /// Field initializers run before the constructor body, so InitAccelerometer sees these
         /// values. Changing them after construction has no effect because the device search has
         /// already run. Both are hex text, so "101b" parses to 4123.
         /// </summary>
-        public string ProductId = "101b";
+        public string ProductId = AccelerometerConstants.DEFAULT_ACCEL_PID;
         #endregion Sensor Type input
 
         public AccelerometerUtils(IAccelDataEndpoint dataEndpoint)
@@ -81,11 +81,11 @@ namespace AccelCalibrationWizard
             // when the device is not ready.
             if (moAccelerometer.Insensitivity == 0)
             {
-                moAccelerometer.Insensitivity = 2;
+                moAccelerometer.Insensitivity = AccelerometerConstants.ACCELEROMETER_INSENSITIVITY;
             }
             // System.Timers.Timer raises Elapsed on a thread-pool thread, four times a second.
             // Ticks can overlap if a reading takes longer than 250 ms.
-            mtPoll = new System.Timers.Timer(250);
+            mtPoll = new System.Timers.Timer(AccelerometerConstants.DEFAULT_ACCEL_POLL_RATE);
             mtPoll.Elapsed += new ElapsedEventHandler(mtPoll_Elapsed);
             mbPrepared = true;
             return mbPrepared;

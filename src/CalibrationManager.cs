@@ -36,8 +36,8 @@ namespace AccelCalibrationWizard
         /// Parsed as hexadecimal in GetCalibrationStatus, so "8086" becomes 32902 and "101b"
         /// becomes 4123.
         /// </summary>
-        public static string VendorId = "8086";
-        public static string ProductId = "101b";
+        public static string VendorId = AccelerometerConstants.DEFAULT_ACCEL_VID;
+        public static string ProductId = AccelerometerConstants.DEFAULT_ACCEL_PID;
 
         private CalibrationManager()
         {
