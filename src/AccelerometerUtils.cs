@@ -136,8 +136,7 @@ namespace AccelCalibrationWizard
             bool result = false;
             if (moAccelerometer != null)
             {
-                HidAccelerometer.CalibrationDetails cd = moAccelerometer.CalibrationDetails;
-                result = cd.bCalibratedX;
+                result = moAccelerometer.CalibrationDetails.bCalibratedX;
             }
             return result;
         }
@@ -146,8 +145,7 @@ namespace AccelCalibrationWizard
             bool result = false;
             if (moAccelerometer != null)
             {
-                HidAccelerometer.CalibrationDetails cd = moAccelerometer.CalibrationDetails;
-                result = cd.bCalibratedY;
+                result = moAccelerometer.CalibrationDetails.bCalibratedY;
             }
             return result;
         }
@@ -156,8 +154,7 @@ namespace AccelCalibrationWizard
             bool result = false;
             if (moAccelerometer != null)
             {
-                HidAccelerometer.CalibrationDetails cd = moAccelerometer.CalibrationDetails;
-                result = cd.bCalibratedZ;
+                result = moAccelerometer.CalibrationDetails.bCalibratedZ;
             }
             return result;
         }
@@ -172,8 +169,7 @@ namespace AccelCalibrationWizard
             if (moAccelerometer != null)
             {
                 moAccelerometer.Calibrate1();
-                HidAccelerometer.CalibrationDetails cd = moAccelerometer.CalibrationDetails;
-                result = cd.bCalibratedZ;
+                result = moAccelerometer.CalibrationDetails.bCalibratedZ;
             }
             return result;
         }
@@ -184,8 +180,7 @@ namespace AccelCalibrationWizard
             if (moAccelerometer != null)
             {
                 moAccelerometer.Calibrate2();
-                HidAccelerometer.CalibrationDetails cd = moAccelerometer.CalibrationDetails;
-                result = cd.bCalibratedX;
+                result = moAccelerometer.CalibrationDetails.bCalibratedX;
             }
             return result;
         }
@@ -196,8 +191,7 @@ namespace AccelCalibrationWizard
             if (moAccelerometer != null)
             {
                 moAccelerometer.Calibrate3();
-                HidAccelerometer.CalibrationDetails cd = moAccelerometer.CalibrationDetails;
-                result = cd.bCalibratedY;
+                result = moAccelerometer.CalibrationDetails.bCalibratedY;
             }
             return result;
         }

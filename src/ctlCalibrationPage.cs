@@ -281,8 +281,7 @@ namespace AccelCalibrationWizard
             if (this.btnNext.Text != global::AccelCalibrationWizard.Properties.Resources.btn_finish &&
                 this.btnNext.Text != global::AccelCalibrationWizard.Properties.Resources.btn_start)
             {
-                bool bRet = oCM.CalibrateAxis(this.PageDetail.CalibrationAxis);
-                if (bRet)
+                if (oCM.CalibrateAxis(this.PageDetail.CalibrationAxis))
                 {
                     next_Page();
                 }
@@ -357,8 +356,7 @@ namespace AccelCalibrationWizard
 
                     // Wake insensitivity is always written as 0 here, and DefaultWakeInsensitivity
                     // is not read.
-                    int wakeinsensitivity = 0;
-                    CalibrationManager.GetCM().SetWakeInsensitivity(wakeinsensitivity);
+                    CalibrationManager.GetCM().SetWakeInsensitivity(0);
                     CalibrationManager.GetCM().EndCalibration();
 
                     if (this.cb_restart.Checked == true)
